@@ -1,0 +1,2 @@
+// Runs the game from typed commands; see Commands.
+Commands.Run(System.Console.In);
