@@ -42,6 +42,24 @@ public class JobTests
         SafeTap();
     }
 
+    /// <summary>
+    /// On a game over screen: Restart plays the level again, Escape on the next game over does too,
+    /// and Home on the third shows the main menu.
+    /// </summary>
+    private static void RestartEscapeAndHome(string strHUD)
+    {
+        Commands.Click("Restart");
+        Assert.Equal(strHUD, Commands.Describe());
+
+        Commands.Wait(17.0f);
+        Commands.Esc();
+        Assert.Equal(strHUD, Commands.Describe());
+
+        Commands.Wait(17.0f);
+        Commands.Click("Home");
+        Assert.Equal("MainMenu(Clone)", Commands.Screen().name);
+    }
+
     private static Color BgColor()
     {
         return GameObject.Find("Bg").GetComponent<SpriteRenderer>().color;
@@ -220,16 +238,7 @@ public class JobTests
         Assert.Contains("Interactor: Show Interestitial", mOutput.ToString());
         Assert.Contains("Interactor: Google Analytics,,GameOver", mOutput.ToString());
 
-        Commands.Click("Restart");
-        Assert.Equal("[HUDScreen] LEVEL 1 | 0/2", Commands.Describe());
-
-        Commands.Wait(17.0f);
-        Commands.Esc();
-        Assert.Equal("[HUDScreen] LEVEL 1 | 0/2", Commands.Describe());
-
-        Commands.Wait(17.0f);
-        Commands.Click("Home");
-        Assert.Equal("MainMenu(Clone)", Commands.Screen().name);
+        RestartEscapeAndHome("[HUDScreen] LEVEL 1 | 0/2");
     }
 
     [Fact]
@@ -301,16 +310,7 @@ public class JobTests
         Assert.Equal("[LevelGameOver] Level  7 | Restart | Home", Commands.Describe());
         Assert.Equal(0, PlayerPrefs.GetInt("LevelTryCount"));
 
-        Commands.Click("Restart");
-        Assert.Equal("[HUDScreen] LEVEL 7 | 0/2", Commands.Describe());
-
-        Commands.Wait(17.0f);
-        Commands.Esc();
-        Assert.Equal("[HUDScreen] LEVEL 7 | 0/2", Commands.Describe());
-
-        Commands.Wait(17.0f);
-        Commands.Click("Home");
-        Assert.Equal("MainMenu(Clone)", Commands.Screen().name);
+        RestartEscapeAndHome("[HUDScreen] LEVEL 7 | 0/2");
     }
 
     [Fact]
