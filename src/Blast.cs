@@ -14,8 +14,8 @@ public class Blast : MonoBehaviour {
         // sideways spread.
         foreach (Transform child in this.transform)
         {
-            float fSpeed = UnityEngine.Random.Range(0.15f, 0.3f);
-            child.localScale = new Vector2(fSpeed, fSpeed);
+            float fScale = UnityEngine.Random.Range(0.15f, 0.3f);
+            child.localScale = new Vector2(fScale, fScale);
             child.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-5.0f, 5.0f),UnityEngine.Random.Range(5.0f, 8.0f));
         }
 	}
