@@ -26,7 +26,7 @@ public class LevelSelection : MonoBehaviour
                 // Reset x to the template column each time, so column j lands j*50 to the right of
                 // it, e.g. j=4 gives +200.
                 vPos.x = _goBtn1.transform.localPosition.x;
-                GameObject go = (GameObject)Instantiate(_goBtn1);
+                GameObject go = Instantiate(_goBtn1);
                 go.GetComponentInChildren<Text>().text = "" + iLevelNo;
                 iLevelNo++;
                 vPos.x += j * 50f;
@@ -41,19 +41,18 @@ public class LevelSelection : MonoBehaviour
 
     public void OnBtnClicked(GameObject goBtn)
     {
-        string temp = goBtn.name;
+        string btnName = goBtn.name;
         // Only the spawned clones respond; the template keeps its own name.
-        if (temp == "LevelBtn(Clone)")
+        if (btnName == "LevelBtn(Clone)")
         {
             SoundHandler.Instance.PlayBtnClick();
             Debug.Log("Level" + goBtn.GetComponentInChildren<Text>().text);
 
-            string str = "" + goBtn.GetComponentInChildren<Text>().text;
             // Marks this run as started from level selection; the main menu resets it to 0.
             PlayerPrefs.SetInt("LevelSelectionMode", 1);
             // Button labels are 1-based and the stored level index is 0-based, so label "7" stores
             // 6.
-            PlayerPrefs.SetInt("SelectedLevelNo", int.Parse(str) - 1);
+            PlayerPrefs.SetInt("SelectedLevelNo", int.Parse(goBtn.GetComponentInChildren<Text>().text) - 1);
             UIHandler.ShowScreen("HUDScreen");
             GameObject.Find("GameManager").GetComponent<GameManager>().LoadGameplayHandler();
         }
