@@ -60,26 +60,26 @@ public class MainMenu : MonoBehaviour
 
     public void OnBtnClicked(GameObject goBtn)
     {
-        string temp = goBtn.name;
+        string btnName = goBtn.name;
 
-        if (temp == "Play")
+        if (btnName == "Play")
         {
             SoundHandler.Instance.PlayBtnClick();
             Instantiate(_goSplash);
             // The short delay gives the splash time to appear before the screen switches.
             Invoke("OnGameStart", 0.2f);
         }
-        else if (temp == "LeaderBoard")
+        else if (btnName == "LeaderBoard")
         {
             SoundHandler.Instance.PlayBtnClick();
             Interactor.CallStaticFun("Show Leaderboard", null);
         }
-        else if (temp == "MoreGames")
+        else if (btnName == "MoreGames")
         {
             SoundHandler.Instance.PlayBtnClick();
             Interactor.CallStaticFun("More Games", null);
         }
-        else if (temp == "SoundOn")
+        else if (btnName == "SoundOn")
         {
             PlayerPrefs.SetInt("Sound", 0);
             OnSoundBtnClick();
@@ -88,7 +88,7 @@ public class MainMenu : MonoBehaviour
             _goSoundOff.transform.position = _goSoundOn.transform.position;
             SoundHandler.Instance.PlayBtnClick();
         }
-        else if (temp == "SoundOff")
+        else if (btnName == "SoundOff")
         {
             PlayerPrefs.SetInt("Sound", 1);
             OnSoundBtnClick();
@@ -130,10 +130,10 @@ public class MainMenu : MonoBehaviour
     private void SetTextColor()
     {
         // Menu text takes the background sprite's tint.
-        Color _color = GameObject.Find("Bg").gameObject.GetComponent<SpriteRenderer>().color;
+        Color clr = GameObject.Find("Bg").gameObject.GetComponent<SpriteRenderer>().color;
         for (int i = 0; i < _goTextArray.Length; i++)
         {
-            _goTextArray[i].GetComponent<Text>().color = _color;
+            _goTextArray[i].GetComponent<Text>().color = clr;
         }
     }
 
