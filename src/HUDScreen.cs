@@ -28,10 +28,10 @@ public class HUDScreen : MonoBehaviour
         _goLevelText.GetComponent<Text>().text = "LEVEL\n" + iLevelNo;
     }
 
-    public void SetRemainingTurn(int iRemainingTurn, int iTotalTurn)
+    public void SetPassNo(int iPassNo, int iTotalPassNo)
     {
         // Shows passes done over the total, e.g. "2/5".
-        _goTurnText.GetComponent<Text>().text = iRemainingTurn + "/" + iTotalTurn;
+        _goTurnText.GetComponent<Text>().text = iPassNo + "/" + iTotalPassNo;
     }
 
     void LateUpdate()

@@ -22,7 +22,7 @@ public class Level : MonoBehaviour
     {
         mgoHUDScreen = GameObject.Find("HUDScreen(Clone)");
         miPassNo = 0;
-        mgoHUDScreen.GetComponent<HUDScreen>().SetRemainingTurn(miPassNo, _iTotalPassNo);
+        mgoHUDScreen.GetComponent<HUDScreen>().SetPassNo(miPassNo, _iTotalPassNo);
 	}
 
     public void NextPass()
@@ -31,7 +31,7 @@ public class Level : MonoBehaviour
         Time.timeScale = 1.0f;
 
         miPassNo++;
-        mgoHUDScreen.GetComponent<HUDScreen>().SetRemainingTurn(miPassNo, _iTotalPassNo);
+        mgoHUDScreen.GetComponent<HUDScreen>().SetPassNo(miPassNo, _iTotalPassNo);
 
         // On the last pass the screen flashes and the next level loads 0.4 s later, so the flash
         // shows first.
