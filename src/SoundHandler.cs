@@ -13,18 +13,18 @@ public class SoundHandler : MonoBehaviour
     /// Set in Awake, so Instance is null until a SoundHandler awakes, and the last one to awake
     /// wins.
     /// </summary>
-    private static SoundHandler mgoSoundHandler;
+    private static SoundHandler mSoundHandler;
 
 	// Use this for initialization
 	void Awake ()
     {
-        mgoSoundHandler = this;
+        mSoundHandler = this;
 		
 	}
 
     public static SoundHandler Instance
     {
-        get { return mgoSoundHandler; }
+        get { return mSoundHandler; }
     }
 
     public void PlayBtnClick()

@@ -8,13 +8,13 @@ public class UIHandler : MonoBehaviour
 {
     public GameObject[] _goScreenArray;
 
-    private static UIHandler mgoUIHandler;
+    private static UIHandler mUIHandler;
 
     private GameObject mgoCurrentScreen;
 
     void Awake()
     {
-        mgoUIHandler = this;
+        mUIHandler = this;
     }
 
     void Start()
@@ -28,16 +28,16 @@ public class UIHandler : MonoBehaviour
     /// </summary>
     public static void ShowScreen(string strScreen)
     {
-        if (mgoUIHandler.mgoCurrentScreen)
+        if (mUIHandler.mgoCurrentScreen)
         {
-            Destroy(mgoUIHandler.mgoCurrentScreen);
+            Destroy(mUIHandler.mgoCurrentScreen);
         }
 
-        for (int i = 0; i < mgoUIHandler._goScreenArray.Length; i++)
+        for (int i = 0; i < mUIHandler._goScreenArray.Length; i++)
         {
-            if (mgoUIHandler._goScreenArray[i].name == strScreen)
+            if (mUIHandler._goScreenArray[i].name == strScreen)
             {
-                mgoUIHandler.mgoCurrentScreen = Instantiate(mgoUIHandler._goScreenArray[i]);
+                mUIHandler.mgoCurrentScreen = Instantiate(mUIHandler._goScreenArray[i]);
             }
         }
     }
