@@ -66,7 +66,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J01_StartShowsMainMenuWithFirstLaunchProgress()
+    public void StartShowsMainMenuWithFirstLaunchProgress()
     {
         Commands.Load();
 
@@ -82,7 +82,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_PlayShowsTheSavedLevelAfterRestart()
+    public void PlayShowsTheSavedLevelAfterRestart()
     {
         Commands.Load();
         PlayerPrefs.SetInt("LevelNo", 7);
@@ -96,7 +96,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_ShotsCountPassesAndIgnoreTapsInFlight()
+    public void ShotsCountPassesAndIgnoreTapsInFlight()
     {
         Commands.Load();
         Commands.Click("Play");
@@ -116,7 +116,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_ObstaclesMoveByPassAndReturnToTheirStartPose()
+    public void ObstaclesMoveByPassAndReturnToTheirStartPose()
     {
         Commands.Load();
         PlayerPrefs.SetInt("LevelNo", 1);
@@ -141,7 +141,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_PaddleTimerEndsInGameOver()
+    public void PaddleTimerEndsInGameOver()
     {
         Commands.Load();
         Commands.Click("Play");
@@ -159,7 +159,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_HitBlastsTheBallAndShakesTheCamera()
+    public void HitBlastsTheBallAndShakesTheCamera()
     {
         Commands.Load();
         Commands.Click("Play");
@@ -183,7 +183,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_LevelCompleteLoadsTheNextLevelAndAfterTheLastGameComplete()
+    public void LevelCompleteLoadsTheNextLevelAndAfterTheLastGameComplete()
     {
         Commands.Load();
         PlayerPrefs.SetInt("LevelTryCount", 2);
@@ -210,7 +210,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_EscapeQuitsTheLevel()
+    public void EscapeQuitsTheLevel()
     {
         Commands.Load();
         Commands.Click("Play");
@@ -227,7 +227,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_GameOverCountsTheTryAndRestartsOrGoesHome()
+    public void GameOverCountsTheTryAndRestartsOrGoesHome()
     {
         Commands.Load();
         Commands.Click("Play");
@@ -242,7 +242,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_SkipAfterMoreThanThreeTriesStartsTheNextLevel()
+    public void SkipAfterMoreThanThreeTriesStartsTheNextLevel()
     {
         Commands.Load();
         PlayerPrefs.SetInt("LevelTryCount", 3);
@@ -266,7 +266,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_LevelSelectionPlaysTheChosenLevelThenTheNext()
+    public void LevelSelectionPlaysTheChosenLevelThenTheNext()
     {
         Commands.Load();
         PlayerPrefs.SetInt("LevelNo", 50);
@@ -299,7 +299,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_LevelGameOverInSelectionModeRestartsOrGoesHome()
+    public void LevelGameOverInSelectionModeRestartsOrGoesHome()
     {
         Commands.Load();
         PlayerPrefs.SetInt("LevelNo", 50);
@@ -314,7 +314,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_GameCompleteLeadsToLevelSelectionOrHome()
+    public void GameCompleteLeadsToLevelSelectionOrHome()
     {
         Commands.Load();
         PlayerPrefs.SetInt("LevelNo", 50);
@@ -340,7 +340,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_SoundButtonsSwitchInPlace()
+    public void SoundButtonsSwitchInPlace()
     {
         Commands.Load();
         AudioSource audio = GameObject.Find("SoundHandler").GetComponent<AudioSource>();
@@ -369,7 +369,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_LeaderboardAndMoreGamesGoToThePlatform()
+    public void LeaderboardAndMoreGamesGoToThePlatform()
     {
         Commands.Load();
 
@@ -381,7 +381,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_EscapeOnTheMainMenuEndsTheProgram()
+    public void EscapeOnTheMainMenuEndsTheProgram()
     {
         Commands.Run(new StringReader("esc\nclick Play\n"));
 
